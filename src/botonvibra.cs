@@ -1,0 +1,37 @@
+using UnityEngine;
+
+public class botonvibra : MonoBehaviour {
+public Transform Btn;
+	Vector3 tamini;
+	bool hincha=true;
+public float Cantidad= 1.1f;
+	// Use this for initialization
+	void Start () {
+		Btn=transform;
+		tamini=Btn.localScale;
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		Vector3 a=Btn.localScale;
+		float flo;
+		if (hincha)
+		{
+			// Grows by 3.6/(Cantidad*20) x deltaTime per frame: with Cantidad 1.1 that is about
+			// 0.164 per second, until x passes Cantidad.
+			flo=(1+ (  ((3.6f/((Cantidad*20)))*Time.deltaTime)));
+		a*= flo;
+		if (a.x>Cantidad)
+			hincha=false;
+		}
+		else
+		{
+			flo=(1+ (  ((-3.6f/((Cantidad*20)))*Time.deltaTime)));
+			a*= flo;
+			// Shrinking goes on until x drops below 1, then growing starts again.
+			if (a.x<1)
+				hincha=true;
+		}
+		Btn.localScale=a;
+	}
+}
