@@ -16,10 +16,8 @@ namespace GoogleMobileAds.Api
 
     public class AdSize
     {
-        public static readonly AdSize Banner = new AdSize { Width = 320, Height = 50 };
-        public int Width { get; private set; }
-        public int Height { get; private set; }
-        public override string ToString() => Width + "x" + Height;
+        public static readonly AdSize Banner = new AdSize();
+        public override string ToString() => "320x50";
     }
 }
 
