@@ -25,7 +25,7 @@ public static class Scenes
         var p = ui.AddComponent<InterfacePrin>();
         p.MAtXtal = new[] { Named<Material>("Xtal1"), Named<Material>("Xtal2"), Named<Material>("Xtal3") };
         var glass = Place("TapaFrontal", 0, 0, 40);
-        glass.transform.localScale = new Vector3(10, 6, 0.2f);
+        glass.transform.localScale = new Vector3(10, 7.6f, 0.2f);
         glass.AddComponent<BoxCollider>();
         p.TapaFrontal = glass.AddComponent<Renderer>();
         p.TapaFrontal.material = p.MAtXtal[0];

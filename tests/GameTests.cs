@@ -237,7 +237,7 @@ public class GameTests
         Assert.Equal(Vector3.zero, InterfacePrin.Destino);
         Run("touch 640 360", "release");
         Assert.Equal(Vector3.zero, InterfacePrin.Destino);
-        Run("touch 640 80");
+        Run("touch 640 60");
         Assert.Equal(Vector3.zero, InterfacePrin.Destino);
     }
 
