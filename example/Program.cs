@@ -54,7 +54,7 @@ public static class Scenes
             p.BotonesTienda[i] = Widget("Tienda_" + FishForSale[i]);
         }
         Fish("pez_dorado", 0);
-        new GameObject("tiendaiab").AddComponent<OpenIABTest>().SKU_ITEMS = new[] { "pez_payaso", "pez_globo", "pez_angel", "no_ads" };
+        new GameObject("tiendaiab").AddComponent<OpenIABTest>().SKU_ITEMS = [.. FishForSale, "no_ads"];
         Place("Esponja", 1200, 80, 0).AddComponent<botonesponjalimp>();
     }
 
