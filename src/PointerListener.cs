@@ -60,7 +60,7 @@ public class PointerListener : MonoBehaviour, IPointerDownHandler, IPointerUpHan
                 valor = (1 + ((2 * Time.deltaTime)));
                 sca *= valor;
                 this.transform.localScale = sca;
-                if (sca.x > 1)
+                if (sca.x >= Tamini.x)
                 {
                     this.transform.localScale = Tamini;
                     Pisado = false;
