@@ -50,15 +50,13 @@ public class PointerListener : MonoBehaviour, IPointerDownHandler, IPointerUpHan
         if (!_pressed && !Soltado)
             return;
 
-        float valor;
         Vector3 sca = this.transform.localScale;
         if (sca.x < Tamini.x)
         {
             if (Soltado)
             {
                 // Grows by 2 x deltaTime per frame; at 60 fps that is 1.033 times per frame.
-                valor = (1 + ((2 * Time.deltaTime)));
-                sca *= valor;
+                sca *= 1 + 2 * Time.deltaTime;
                 this.transform.localScale = sca;
                 if (sca.x >= Tamini.x)
                 {

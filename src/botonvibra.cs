@@ -13,25 +13,22 @@ public float Cantidad= 1.1f;
 	
 	// Update is called once per frame
 	void Update () {
-		Vector3 a=Btn.localScale;
-		float flo;
+		Vector3 escala=Btn.localScale;
 		if (hincha)
 		{
 			// Grows by 3.6/(Cantidad*20) x deltaTime per frame: with Cantidad 1.1 that is about
 			// 0.164 per second, until x passes Cantidad.
-			flo=(1+ (  ((3.6f/((Cantidad*20)))*Time.deltaTime)));
-		a*= flo;
-		if (a.x>Cantidad)
+		escala*= 1 + 3.6f/(Cantidad*20)*Time.deltaTime;
+		if (escala.x>Cantidad)
 			hincha=false;
 		}
 		else
 		{
-			flo=(1+ (  ((-3.6f/((Cantidad*20)))*Time.deltaTime)));
-			a*= flo;
+			escala*= 1 - 3.6f/(Cantidad*20)*Time.deltaTime;
 			// Shrinking goes on until x drops below 1, then growing starts again.
-			if (a.x<1)
+			if (escala.x<1)
 				hincha=true;
 		}
-		Btn.localScale=a;
+		Btn.localScale=escala;
 	}
 }
