@@ -32,17 +32,15 @@ public class botonesponjalimp : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		bool hit=false;
 		if (Pillada)
 		{
-		Vector3 a;
-		a=transform.position;
+		Vector3 pos=transform.position;
 		// Only x and y follow the pointer; z keeps its value.
-		a.x=Input.mousePosition.x;
-		a.y=Input.mousePosition.y;
-		transform.position=a;
+		pos.x=Input.mousePosition.x;
+		pos.y=Input.mousePosition.y;
+		transform.position=pos;
 		Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
-	    hit = Physics.Raycast(ray, out hitInfo,50);
+	    bool hit = Physics.Raycast(ray, out hitInfo,50);
 		if (hit) if (hitInfo.transform.name=="TapaFrontal")
 		{
 			GameObject.Find("interface").GetComponent<InterfacePrin>().SendMessage("LimpiaTapa");
